@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BackToMainMenuButtonHandler : MonoBehaviour
+{
+	void OnClick()
+	{
+        Common.LoadLevelWorkaround(1);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Scene_1 
+{
+		public class Scene_1_TrackableEventHandlerTester : MonoBehaviour 
+		{
+		}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Scene_2
+{
+    public class Scene_2_MMUIScale : MonoBehaviour
+    {
+        void Start()
+        {
+        }
+    }
+}

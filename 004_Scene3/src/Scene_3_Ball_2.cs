@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Scene_3
+{
+	public class Scene_3_Ball_2 : MonoBehaviour
+	{
+		public void Jump() // Scene_3_Ball_2__Jump
+		{
+			animation.Play();
+		}
+	}
+}
