@@ -6,7 +6,7 @@ public class Scene_1_BM_GameState : MonoBehaviour
 {
 	public	enum GameStates
 	{
-		kNone, kIntro, kGame,	kEnd, kDisabled, kReset, kWon, kLose
+		kNone, kIntro, kGame,	kEnd, kDisabled, kReset, kWon, kLose, kInit
 	}
 	
 	private GameStates	gameState = GameStates.kNone;

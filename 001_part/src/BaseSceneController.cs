@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BaseSceneController : MonoBehaviour
+{
+    public MonoBehaviour m_SceneController;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public interface IGUIController
+{
+    void OnButtonClick(string sender, object userdata);
+    void OnMessage(string sender, object userdata);
+    void OnShow();
+    void OnHide();
+}

@@ -1,0 +1,84 @@
+using System;
+using UnityEngine;
+
+// Runs the main scene frame by frame and reads plain commands from standard input:
+//   press <button>   show <marker>   hide <marker>   tap <x> <y>   frames <n>
+public static class Program
+{
+    const float FrameTime = 1f / 30f;
+
+    public static void Main(string[] args)
+    {
+        Application.streamingAssetsPath = args.Length > 0 ? args[0] : "StreamingAssets";
+        MainScene.Build();
+        Run(1);
+        Print();
+        Run(10);
+        Print();
+
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string[] words = line.Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                continue;
+            }
+            Console.WriteLine("> " + line.Trim());
+            switch (words[0])
+            {
+                case "press":
+                    GameObject button = GameObject.Find(words[1]);
+                    if (button == null)
+                    {
+                        Console.WriteLine("no button " + words[1] + " on screen");
+                    }
+                    else
+                    {
+                        button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                    }
+                    break;
+                case "show":
+                case "hide":
+                    GameObject target = GameObject.Find("ImageTarget_" + words[1]);
+                    if (target == null)
+                    {
+                        Console.WriteLine("no marker " + words[1]);
+                    }
+                    else
+                    {
+                        target.GetComponent<TrackableBehaviour>().SetStatus(words[0] == "show" ? TrackableBehaviour.Status.TRACKED : TrackableBehaviour.Status.NOT_FOUND);
+                    }
+                    break;
+                case "tap":
+                    Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0f);
+                    Input.SetMouseButton(0, true);
+                    Run(1);
+                    Input.SetMouseButton(0, false);
+                    break;
+                case "frames":
+                    Run(int.Parse(words[1]) - 1);
+                    break;
+                default:
+                    Console.WriteLine("commands: press <button>, show <marker>, hide <marker>, tap <x> <y>, frames <n>");
+                    break;
+            }
+            Run(1);
+            Print();
+        }
+    }
+
+    static void Run(int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            Host.Frame(FrameTime);
+        }
+    }
+
+    static void Print()
+    {
+        BaseGUIScreen screen = GUIManager.instance.currentScreen;
+        Console.WriteLine("[screen: " + (screen != null ? screen.name : "none") + ", level " + Application.loadedLevel + "]");
+    }
+}
