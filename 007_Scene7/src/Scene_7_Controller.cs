@@ -10,6 +10,8 @@ namespace Scene_7
         public BaseGUIScreen m_HelpScreen;
         public Scene_7_Timeline m_Timeline;
 
+        private bool m_MarkerFound = false;
+
         void Awake()
         {
             if (s_Instance == null)
@@ -47,12 +49,18 @@ namespace Scene_7
 
         public void OnImageMarkerFound(BaseAppController.ImageMarkerObject imo)
         {
-            m_Timeline.Show();
+            m_MarkerFound = true;
+
+            // while help is shown the timeline stays hidden: visible, it would stop the paused dance
+            if (GUIManager.instance.currentScreen != m_HelpScreen)
+                m_Timeline.Show();
+
             ARScreenController.GameResume();
         }
 
         public void OnImageMarkerLost(BaseAppController.ImageMarkerObject imo)
         {
+            m_MarkerFound = false;
             m_Timeline.Hide();
             ARScreenController.GamePause();
         }
@@ -101,6 +109,7 @@ namespace Scene_7
         public void AR_HelpButton()
         {
             m_Timeline.PauseGame();
+            m_Timeline.Hide();
             GUIManager.instance.SwitchToScreenProgressive(m_HelpScreen);
         }
 
@@ -111,6 +120,9 @@ namespace Scene_7
 
         public void Help_BackButton()
         {
+            if (m_MarkerFound)
+                m_Timeline.Show();
+
             m_Timeline.ResumeGame();
             GUIManager.instance.SwitchToScreenProgressive(m_ARScreen);
         }

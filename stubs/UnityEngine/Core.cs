@@ -507,6 +507,7 @@ namespace UnityEngine
             s_Coroutines.Clear();
             Time.Reset();
             Screen.Reset();
+            Physics.Reset();
             Input.Reset();
             PlayerPrefs.DeleteAll();
             GUILayout.Reset();
