@@ -6,6 +6,7 @@ using UnityEngine;
 public static class Program
 {
     const float FrameTime = 1f / 30f;
+    const int StepFrames = 10;      // a command is followed by a third of a second: a screen switch takes 0.3 s
 
     public static void Main(string[] args)
     {
@@ -13,7 +14,7 @@ public static class Program
         MainScene.Build();
         Run(1);
         Print();
-        Run(10);
+        Run(StepFrames * 3);
         Print();
 
         string line;
@@ -57,13 +58,13 @@ public static class Program
                     Input.SetMouseButton(0, false);
                     break;
                 case "frames":
-                    Run(int.Parse(words[1]) - 1);
+                    Run(int.Parse(words[1]) - StepFrames);
                     break;
                 default:
                     Console.WriteLine("commands: press <button>, show <marker>, hide <marker>, tap <x> <y>, frames <n>");
                     break;
             }
-            Run(1);
+            Run(StepFrames);
             Print();
         }
     }

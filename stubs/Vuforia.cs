@@ -38,7 +38,7 @@ public class TrackableBehaviour : MonoBehaviour
         {
             foreach (ITrackableEventHandler handler in m_Handlers.ToArray())
             {
-                handler.OnTrackableStateChanged(previous, newStatus);
+                Host.Guard(delegate { handler.OnTrackableStateChanged(previous, newStatus); });
             }
         }
     }
@@ -62,11 +62,14 @@ public class MarkerBehaviour : TrackableBehaviour, Marker
     int Marker.MarkerID { get { return m_MarkerID; } }
 }
 
-// The AR camera: reports that the tracker started in its Start, then that trackables were updated each frame.
+// The AR camera: reports that the tracker started once the device camera has opened (m_StartTime seconds), then
+// that trackables were updated each frame.
 public class QCARBehaviour : MonoBehaviour
 {
+    public float m_StartTime = 0.5f;
     [NonSerialized] private List<ITrackerEventHandler> m_Handlers = new List<ITrackerEventHandler>();
     [NonSerialized] private bool m_Initialized;
+    [NonSerialized] private float m_Timer;
 
     public void RegisterTrackerEventHandler(ITrackerEventHandler handler)
     {
@@ -77,17 +80,17 @@ public class QCARBehaviour : MonoBehaviour
         }
     }
 
-    private void Start()
-    {
-        m_Initialized = true;
-        foreach (ITrackerEventHandler handler in m_Handlers.ToArray())
-        {
-            handler.OnInitialized();
-        }
-    }
-
     private void Update()
     {
+        m_Timer += Time.deltaTime;
+        if (!m_Initialized && m_Timer >= m_StartTime)
+        {
+            m_Initialized = true;
+            foreach (ITrackerEventHandler handler in m_Handlers.ToArray())
+            {
+                handler.OnInitialized();
+            }
+        }
         foreach (ITrackerEventHandler handler in m_Handlers.ToArray())
         {
             handler.OnTrackablesUpdated();

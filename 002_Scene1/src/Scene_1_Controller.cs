@@ -59,7 +59,7 @@ namespace Scene_1
 		{
 			Debug.Log("Scene_1 image marker found: " + imo.id);
 			
-			Scene_1_Common.SendMessageToAll( "OnFrameTargetShow" );
+			Scene_1_Common.SendMessageToAll( "OnFrameTargetHide" );
 			Scene_1_Common.SendMessageToAll( "OnTrackableIsActivated" );
 			
 			m_Scene1ContentInstance.transform.parent = imo.gameObject.transform;
@@ -75,7 +75,7 @@ namespace Scene_1
 			
 			m_Scene1ContentInstance.transform.parent = null;
 			
-			Scene_1_Common.SendMessageToAll( "OnFrameTargetHide" );
+			Scene_1_Common.SendMessageToAll( "OnFrameTargetShow" );
 			Scene_1_Common.SendMessageToAll( "OnTrackableIsDeactivated" );
 		}
 		

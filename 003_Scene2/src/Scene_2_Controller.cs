@@ -42,7 +42,7 @@ public class Scene_2_Controller : MonoBehaviour, ISceneController {
 	public void OnImageMarkerFound(BaseAppController.ImageMarkerObject imo) {
 		Debug.Log("Scene_2 image marker found: " + imo.id);
 
-		Scene_2_Common.SendMessageToAll("OnFrameTargetShow");
+		Scene_2_Common.SendMessageToAll("OnFrameTargetHide");
 		Scene_2_Common.SendMessageToAll("OnTrackableIsActivated");
 
 		m_Scene2ContentInstance.transform.parent = imo.gameObject.transform;
@@ -53,7 +53,7 @@ public class Scene_2_Controller : MonoBehaviour, ISceneController {
 
 		m_Scene2ContentInstance.transform.parent = null;
 
-		Scene_2_Common.SendMessageToAll("OnFrameTargetHide");
+		Scene_2_Common.SendMessageToAll("OnFrameTargetShow");
 		Scene_2_Common.SendMessageToAll("OnTrackableIsDeactivated");
 	}
 

@@ -10,6 +10,8 @@ namespace UnityEngine
     {
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
+        public bool orthographic;
+        public float orthographicSize = 5f;
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -30,7 +32,7 @@ namespace UnityEngine
 
         public static Camera mainCamera { get { return main; } }
 
-        private float HalfHeight(float depth) { return depth * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); }
+        private float HalfHeight(float depth) { return orthographic ? orthographicSize : depth * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); }
 
         // x, y in 0..1 across the view; z = distance in front of the camera along its forward.
         public Vector3 WorldToViewportPoint(Vector3 p)
@@ -55,7 +57,7 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 s)
         {
             Vector3 near = ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, nearClipPlane));
-            return new Ray(near, near - transform.position);
+            return new Ray(near, orthographic ? transform.forward : near - transform.position);
         }
     }
 

@@ -902,7 +902,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
-                    if (typeof(Delegate).IsAssignableFrom(f.FieldType) || f.IsNotSerialized || !(engineType || serialized))
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType) || (f.Attributes & FieldAttributes.NotSerialized) != 0 || !(engineType || serialized))
                     {
                         continue;
                     }
