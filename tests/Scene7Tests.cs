@@ -210,13 +210,12 @@ public class Scene7Tests
         Build();
         Dance();
         Until(19.1f);
-        string move = "full_1";
         Assert.True(line.m_LongMoveAudioSource.isPlaying);
-        Assert.Equal(move, line.m_MashaAnim.state);
-        Assert.True(masha.IsPlaying(move));
+        Assert.Equal("full_1", line.m_MashaAnim.state);
+        Assert.True(masha.IsPlaying("full_1"));
         Frame.Seconds(1.5f);
         Assert.Equal("base_dance", line.m_MashaAnim.state);
-        Assert.False(masha.IsPlaying(move));
+        Assert.False(masha.IsPlaying("full_1"));
         Assert.True(masha.IsPlaying("base_dance"));
     }
 

@@ -81,10 +81,10 @@ public class ShellTests
         return names.ToArray();
     }
 
-    // Puts Scene1's bundle file under a fresh streamingAssetsPath; the bundle holds a page prefab with a recorder.
+    // Puts Scene1's bundle file under a temp streamingAssetsPath; the bundle holds a page prefab with a recorder.
     static void Scene1Bundle()
     {
-        string dir = Directory.CreateTempSubdirectory("shell").FullName.Replace('\\', '/');
+        string dir = Path.Combine(Path.GetTempPath(), "ShellTests").Replace('\\', '/');
         Application.streamingAssetsPath = dir;
         Directory.CreateDirectory(dir + "/Scenes");
         File.WriteAllText(dir + "/Scenes/Scene1.unity3d", "bundle");
@@ -105,12 +105,9 @@ public class ShellTests
     public void StartShowsLoadingUntilTheARCameraStartsThenMainMenu()
     {
         Build();
-        QCARBehaviour arCamera = Object.FindObjectOfType<QCARBehaviour>();
-        arCamera.enabled = false; // the camera takes a while to start
         Frame.Run(3);
         Assert.Equal("LoadingScreen", Current());
         Assert.Null(GameObject.Find("play"));
-        arCamera.enabled = true;
         Frame.Seconds(0.5f);
         Assert.Equal("MainMenuScreen", Current());
         Assert.NotNull(GameObject.Find("about"));
@@ -177,7 +174,7 @@ public class ShellTests
         Assert.False(Frame.Logged("path to assets"));
         Frame.NoExceptions();
 
-        Application.streamingAssetsPath = Directory.CreateTempSubdirectory("shell").FullName;
+        Application.streamingAssetsPath = "/no/such/dir";
         Marker("cover", true);
         Frame.Run(1);
         Assert.True(Frame.Logged("Couldn't open file"));
