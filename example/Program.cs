@@ -26,6 +26,7 @@ public static class Program
                 continue;
             }
             Console.WriteLine("> " + line.Trim());
+            int step = StepFrames;
             switch (words[0])
             {
                 case "press":
@@ -58,13 +59,13 @@ public static class Program
                     Input.SetMouseButton(0, false);
                     break;
                 case "frames":
-                    Run(int.Parse(words[1]) - StepFrames);
+                    step = int.Parse(words[1]);
                     break;
                 default:
                     Console.WriteLine("commands: press <button>, show <marker>, hide <marker>, tap <x> <y>, frames <n>");
                     break;
             }
-            Run(StepFrames);
+            Run(step);
             Print();
         }
     }

@@ -61,6 +61,20 @@ public class Scene2Tests
     }
 
     [Fact]
+    public void HelpButtonShowsHelpScreen_BackReturns()
+    {
+        Host.Reset();
+        Page();
+        Frame.Seconds(0.5f);
+        GameObject.Find("help").SendMessage("OnClick");
+        Frame.Seconds(0.5f);
+        Assert.Equal("HelpScreen", GUIManager.instance.currentScreen.name);
+        GameObject.Find("back").SendMessage("OnClick");
+        Frame.Seconds(0.5f);
+        Assert.Equal("ARScreen", GUIManager.instance.currentScreen.name);
+    }
+
+    [Fact]
     public void GameTimerCountsDownAndUpInMinutesAndSeconds()
     {
         Host.Reset();
@@ -102,6 +116,8 @@ public class Scene2Tests
         root.AddComponent<GUIManager>();
         Scene_2_Controller c = root.AddComponent<Scene_2_Controller>();
         c.m_Scene2ContentPrefab = Host.CreatePrefab("Content");
+        c.m_ARScreen = MainScene.AppScreen(root, "ARScreen", typeof(Scene_2_ARScreen), "help", "back");
+        c.m_HelpScreen = MainScene.AppScreen(root, "HelpScreen", typeof(Scene_2_HelpScreen), "back");
         GameObject cam = MainScene.Child(root, "Camera");
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
