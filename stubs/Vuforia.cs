@@ -23,7 +23,6 @@ public class TrackableBehaviour : MonoBehaviour
     [NonSerialized] private List<ITrackableEventHandler> m_Handlers = new List<ITrackableEventHandler>();
 
     public string TrackableName { get { return m_TrackableName; } }
-    public Status CurrentStatus { get { return m_Status; } }
 
     public void RegisterTrackableEventHandler(ITrackableEventHandler handler) { m_Handlers.Add(handler); }
 
@@ -155,8 +154,6 @@ public class ImageTracker
     }
 
     public IEnumerable<DataSet> GetActiveDataSets() { return m_Active.ToArray(); }
-
-    public IEnumerable<DataSet> GetDataSets() { return m_DataSets.ToArray(); }
 }
 
 public class DataSet

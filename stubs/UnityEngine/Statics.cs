@@ -60,7 +60,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode k) { return keys.Contains(k); }
         public static bool GetKeyDown(KeyCode k) { return keysDown.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return keysUp.Contains(k); }
-        public static bool GetMouseButton(int b) { return buttons[b]; }
         public static bool GetMouseButtonDown(int b) { return buttonsDown[b]; }
         public static bool GetMouseButtonUp(int b) { return buttonsUp[b]; }
         public static int touchCount { get { return touchList.Length; } }
@@ -97,16 +96,9 @@ namespace UnityEngine
         static Dictionary<string, object> prefs = new Dictionary<string, object>();
         public static bool HasKey(string key) { return prefs.ContainsKey(key); }
         public static void SetInt(string key, int v) { prefs[key] = v; }
-        public static void SetFloat(string key, float v) { prefs[key] = v; }
-        public static void SetString(string key, string v) { prefs[key] = v; }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int def) { object o; return prefs.TryGetValue(key, out o) && o is int ? (int)o : def; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float def) { object o; return prefs.TryGetValue(key, out o) && o is float ? (float)o : def; }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string def) { object o; return prefs.TryGetValue(key, out o) && o is string ? (string)o : def; }
         public static void DeleteAll() { prefs.Clear(); }
-        public static void Save() { }
     }
 
     public static class Debug
@@ -134,16 +126,13 @@ namespace UnityEngine
         public static RuntimePlatform platform;
         public static string dataPath, streamingAssetsPath;
         public static int loadedLevel;
-        public static string loadedLevelName;
-        public static bool isPlaying { get { return true; } }
-        public static void LoadLevel(int index) { loadedLevel = index; loadedLevelName = ""; Debug.Log("LoadLevel " + index); }
-        public static void LoadLevel(string name) { loadedLevel = -1; loadedLevelName = name; Debug.Log("LoadLevel " + name); }
+        public static void LoadLevel(int index) { loadedLevel = index; Debug.Log("LoadLevel " + index); }
         public static void Reset()
         {
             platform = RuntimePlatform.WindowsPlayer;
             dataPath = Environment.CurrentDirectory.Replace('\\', '/') + "/Data";
             streamingAssetsPath = dataPath + "/StreamingAssets";
-            loadedLevel = 0; loadedLevelName = "";
+            loadedLevel = 0;
         }
         static Application() { Reset(); }
     }
