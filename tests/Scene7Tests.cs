@@ -219,6 +219,35 @@ public class Scene7Tests
         Assert.True(masha.IsPlaying("base_dance"));
     }
 
+    // Lost, the hidden timeline skips its events: the dance waits for the marker, once even when help overlaps.
+    [Fact]
+    public void MarkerLostPausesTheDance_FoundResumesIt_NextButtonStillPulses()
+    {
+        Host.Reset();
+        Build();
+        Dance();
+        Until(2f);
+        float time = music.time;
+        c.OnImageMarkerLost(Page.Marker);
+        Frame.Seconds(5f);
+        Assert.False(music.isPlaying);
+        c.OnImageMarkerFound(Page.Marker);
+        Assert.True(music.isPlaying);
+        Assert.Equal(time, music.time);
+        Frame.Seconds(0.5f);
+        time = music.time;
+        c.OnImageMarkerLost(Page.Marker);
+        Click("help");
+        c.OnImageMarkerFound(Page.Marker);
+        Assert.False(music.isPlaying);
+        Click("back");
+        Assert.True(music.isPlaying && masha.IsPlaying("base_dance"));
+        Assert.Equal(time, music.time);
+        Until(4f);
+        Assert.Equal(1.5f, ar.m_Button1.transform.localScale.x, 3);
+        Frame.NoExceptions();
+    }
+
     [Fact]
     public void Help_PausesMusicAndMasha_BackResumesAtTheSameTime()
     {

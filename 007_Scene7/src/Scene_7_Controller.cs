@@ -49,17 +49,23 @@ namespace Scene_7
 
         public void OnImageMarkerFound(BaseAppController.ImageMarkerObject imo)
         {
-            m_MarkerFound = true;
-
-            // while help is shown the timeline stays hidden: visible, it would stop the paused dance
-            if (GUIManager.instance.currentScreen != m_HelpScreen)
+            // while help is shown the dance stays paused and hidden: visible, the timeline would stop the paused dance
+            if (!m_MarkerFound && GUIManager.instance.currentScreen != m_HelpScreen)
+            {
                 m_Timeline.Show();
+                m_Timeline.ResumeGame();
+            }
 
+            m_MarkerFound = true;
             ARScreenController.GameResume();
         }
 
         public void OnImageMarkerLost(BaseAppController.ImageMarkerObject imo)
         {
+            // hidden, the timeline skips its events: the dance waits for the marker
+            if (m_MarkerFound && GUIManager.instance.currentScreen != m_HelpScreen)
+                m_Timeline.PauseGame();
+
             m_MarkerFound = false;
             m_Timeline.Hide();
             ARScreenController.GamePause();
@@ -108,7 +114,9 @@ namespace Scene_7
 
         public void AR_HelpButton()
         {
-            m_Timeline.PauseGame();
+            if (m_MarkerFound)
+                m_Timeline.PauseGame();
+
             m_Timeline.Hide();
             GUIManager.instance.SwitchToScreenProgressive(m_HelpScreen);
         }
@@ -121,9 +129,11 @@ namespace Scene_7
         public void Help_BackButton()
         {
             if (m_MarkerFound)
+            {
                 m_Timeline.Show();
+                m_Timeline.ResumeGame();
+            }
 
-            m_Timeline.ResumeGame();
             GUIManager.instance.SwitchToScreenProgressive(m_ARScreen);
         }
 
