@@ -6,9 +6,10 @@ using Xunit;
 public class Scene2Tests
 {
     [Fact]
-    public void MarkFoundShowsBallAtItsMark_LostHidesIt()
+    public void MarkFoundShowsBallAtItsMark_LostHidesIt_TapPlaysTouchAnimationThenIdle()
     {
         Host.Reset();
+        Scene_1.Scene_1_SharedGoRefs.sceneStateManager = null;   // page 1 never ran
         GameObject ball = Page();
         Transform mark = GameObject.FindGameObjectWithTag("BallMarkPoint").transform;
         BaseAppController.ImageMarkerObject imo = new BaseAppController.ImageMarkerObject("page2", GameObject.Find("page2"));
@@ -22,6 +23,12 @@ public class Scene2Tests
         Assert.False(ball.renderer.enabled);
         Scene_2_Controller.instance.OnImageMarkerFound(imo);
         Assert.True(ball.renderer.enabled);
+        Animation masha = GameObject.Find("Masha").animation;
+        Scene_2_Controller.instance.OnShortTap(Vector2.zero);
+        Frame.Run(1);
+        Assert.True(masha.IsPlaying("wave"));
+        Frame.Seconds(1.2f);
+        Assert.True(masha.IsPlaying("idle") && !masha.IsPlaying("wave"));
         Frame.NoExceptions();
     }
 
@@ -116,6 +123,8 @@ public class Scene2Tests
         root.AddComponent<GUIManager>();
         Scene_2_Controller c = root.AddComponent<Scene_2_Controller>();
         c.m_Scene2ContentPrefab = Host.CreatePrefab("Content");
+        c.m_Scene2ContentPrefab.AddComponent<Scene_2_CoverMashaAnimController>().m_TouchAnimations = new string[] { "wave" };
+        global::Page.Animated(c.m_Scene2ContentPrefab, "Masha", "idle", "wave");
         c.m_ARScreen = MainScene.AppScreen(root, "ARScreen", typeof(Scene_2_ARScreen), "help", "back");
         c.m_HelpScreen = MainScene.AppScreen(root, "HelpScreen", typeof(Scene_2_HelpScreen), "back");
         GameObject cam = MainScene.Child(root, "Camera");
