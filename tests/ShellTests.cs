@@ -179,6 +179,14 @@ public class ShellTests
         Frame.Run(1);
         Assert.True(Frame.Logged("Couldn't open file"));
         Assert.True(GUIManager.instance.inputEnabled);
+        // no scene runs: the AR is made ready again, events and a stop find no scene
+        Frame.Run(1);
+        Assert.Equal(MainScene.Pages, ActiveDataSets());
+        Marker("cover", false);
+        Tap(100f, 200f);
+        app.StopScene();
+        Frame.Seconds(0.5f);
+        Assert.Equal(MainScene.Pages, ActiveDataSets());
         Frame.NoExceptions();
     }
 
@@ -326,6 +334,7 @@ public class ShellTests
     {
         Assert.Equal(3, SplineUtil.WrapIndex(-1, 4));
         Assert.Equal(3, SplineUtil.WrapIndex(-5, 4));
+        Assert.Equal(0, SplineUtil.WrapIndex(-4, 4));
         Assert.Equal(3, SplineUtil.WrapIndex(3, 4));
         Assert.Equal(1, SplineUtil.WrapIndex(5, 4));
         Assert.Equal(0, SplineUtil.ClampIndex(-2, 4));

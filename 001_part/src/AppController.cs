@@ -160,7 +160,7 @@ public class AppController : BaseAppController
 
             m_AssetBundleLoader.Dispose();
             m_AssetBundleLoader = null;
-            m_State = State.RunningScene;
+            m_State = m_BaseSceneController != null ? State.RunningScene : State.ReInitialization;
 
             GUIManager.instance.inputEnabled = true;
         }
@@ -203,17 +203,20 @@ public class AppController : BaseAppController
 
     private void CleanScene()
     {
-        // clean registed markers
-        foreach (BaseAppController.ImageMarkerObject imo in GetImageMarkers())
+        if (m_BaseSceneController != null)
         {
-            ((ISceneController)m_BaseSceneController.m_SceneController).DeInitImageMarker(imo);
-        }
+            // clean registed markers
+            foreach (BaseAppController.ImageMarkerObject imo in GetImageMarkers())
+            {
+                ((ISceneController)m_BaseSceneController.m_SceneController).DeInitImageMarker(imo);
+            }
 
-        // clear registed frame markers
-        foreach (BaseAppController.FrameMarkerObject fmo in GetFrameMarkers())
-        {
-            ((ISceneController)m_BaseSceneController.m_SceneController).DeInitFrameMarker(fmo);
-        }        
+            // clear registed frame markers
+            foreach (BaseAppController.FrameMarkerObject fmo in GetFrameMarkers())
+            {
+                ((ISceneController)m_BaseSceneController.m_SceneController).DeInitFrameMarker(fmo);
+            }
+        }
 
         // clean scene with controller
         if (m_BaseSceneController != null)

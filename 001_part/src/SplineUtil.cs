@@ -46,7 +46,7 @@ public class SplineUtil
 		if(idx < 0)
 		{
 			//0未満なら補正
-			idx = len + (idx % len);
+			idx = (len + (idx % len)) % len;
 		}
 		else if((idx >= len-1))
 		{
@@ -71,7 +71,7 @@ public class SplineUtil
 		case BaseSpline.SplineWrapMode.Loop:
 			if (pos < 0.0f)
 			{
-				int count = (int)((-pos) / len) + 1;
+				int count = Mathf.CeilToInt((-pos) / len);
 				pos += count * len;
 			}
 			else if (pos >= len)
@@ -111,7 +111,7 @@ public class SplineUtil
 		case BaseSpline.SplineWrapMode.Repeat:
 			if (pos < 0.0f)
 			{
-				int	count = (int)((-pos) / len) + 1;
+				int	count = Mathf.CeilToInt((-pos) / len);
 				pos += count * len;
 			}
 			else if (pos >= len)
