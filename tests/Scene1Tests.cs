@@ -16,10 +16,12 @@ public class Scene1Tests
         BaseAppController.ImageMarkerObject imo = new BaseAppController.ImageMarkerObject("cover", new GameObject("cover"));
         c.OnStart();
         c.InitImageMarker(imo);
+        Transform content = GameObject.Find("Content(Clone)").transform;
+        content.position = new Vector3(130f, 260f, 0f);
         c.OnImageMarkerFound(imo);
         Frame.Run(1);
-        Transform content = GameObject.Find("Content(Clone)").transform;
         Assert.Same(imo.gameObject.transform, content.parent);
+        Assert.Equal(new Vector3(1f, 2f, 0f), content.position);
         Assert.Same(c.m_ARScreen, GUIManager.instance.currentScreen);
         Assert.Null(GameObject.Find("FrameContent"));
         Assert.Equal(Scene_1_SceneStateManager.SceneType.kCover, Scene_1_SharedGoRefs.sceneStateManager.sceneType);

@@ -32,6 +32,27 @@ public class Scene2Tests
         Frame.NoExceptions();
     }
 
+    // Page 1's and page 2's anim state machines start in the state of the default clip.
+    [Fact]
+    public void DefaultClipIsTheCurrentAnimState_PagesOneAndTwo()
+    {
+        Host.Reset();
+        GameObject masha = new GameObject("Masha");
+        masha.SetActive(false);
+        Animation anim = masha.AddComponent<Animation>();
+        anim.AddClip(new AnimationClip("idle", 1f), "idle");
+        AnimationClip walk = new AnimationClip("walk", 1f);
+        anim.AddClip(walk, "walk");
+        Scene_1.Scene_1_ASMBehaviour asm1 = masha.AddComponent<Scene_1.Scene_1_ASMBehaviour>();
+        Scene_2_ASMBehaviour asm2 = masha.AddComponent<Scene_2_ASMBehaviour>();
+        asm1.defaultClip = asm2.defaultClip = walk;
+        masha.SetActive(true);
+        Assert.Equal("walk", asm1.GetCurrentAnimStateName());
+        Assert.Equal("walk", asm2.GetCurrentAnimStateName());
+        asm2.SwitchAnimStateTo("idle");
+        Assert.Equal("walk", asm2.GetOldAnimStateName());
+    }
+
     [Fact]
     public void CentreSwipeIsCaughtAndThrownBack_NextThrowCounts_RestartZeroes()
     {

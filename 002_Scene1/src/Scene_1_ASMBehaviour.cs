@@ -31,7 +31,7 @@ public class Scene_1_ASMBehaviour : MonoBehaviour
 		
 		if ( defaultClip != null )
 		{
-			stateId_ = defaultClip.GetHashCode();	
+			stateId_ = GetStateIdByName(defaultClip.name);	
 			Debug.LogWarning("default clip doesn't set", defaultClip); 
 		}
 		else

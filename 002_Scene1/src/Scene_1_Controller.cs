@@ -63,7 +63,7 @@ namespace Scene_1
 			Scene_1_Common.SendMessageToAll( "OnTrackableIsActivated" );
 			
 			m_Scene1ContentInstance.transform.parent = imo.gameObject.transform;
-			m_Scene1ContentInstance.transform.position.Scale( Vector3.one / 130f );
+			m_Scene1ContentInstance.transform.position = Vector3.Scale( m_Scene1ContentInstance.transform.position, Vector3.one / 130f );
 			
 			s_Instance.transform.localScale = Vector3.one;
     		s_Instance.transform.position.Scale( Vector3.one );

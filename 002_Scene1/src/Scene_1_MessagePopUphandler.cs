@@ -39,6 +39,7 @@ namespace Scene_1
 				{
 					introFlag = false;
 					startFlag = true;
+					gameFlag = true;
 					Enable();
 					
 				}

@@ -39,7 +39,7 @@ public class Scene_2_ASMBehaviour : MonoBehaviour {
 
 		if( defaultClip != null) {
 
-			stateId_ = defaultClip.GetHashCode();
+			stateId_ = GetStateIdByName(defaultClip.name);
 
 			Debug.LogWarning("default clip doesn't set", defaultClip);
 		} else {

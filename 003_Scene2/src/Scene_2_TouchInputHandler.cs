@@ -189,7 +189,7 @@ namespace Scene_2
 
                                     if (mainTarget.x > startVector.x)
                                     {
-                                        mainTarget.x = -30f;
+                                        mainTarget.x = startVector.x - 30f;
                                         break;
                                     }
                                 }
@@ -199,7 +199,7 @@ namespace Scene_2
 
                                     if (mainTarget.x < startVector.x)
                                     {
-                                        mainTarget.x = 30f;
+                                        mainTarget.x = startVector.x + 30f;
                                         break;
                                     }
                                 }
