@@ -407,7 +407,7 @@ public class Scene4Tests
         Page.Press("restart");
         Assert.Same(c.m_ARScreen, Page.Current);
         Assert.Equal("0", ar.m_GameScoreLabel.text);
-        Assert.Equal("00:60", ar.m_GameTimerLabel.text);
+        Assert.Equal("01:00", ar.m_GameTimerLabel.text);
 
         c.OnShortTap(Vector2.zero);
         Frame.Seconds(60.1f);

@@ -106,7 +106,8 @@ public class Scene_4_ARScreen : MonoBehaviour, IGUIController
 
     public void SetGameTimer(float time)
     {
-        m_GameTimerLabel.text = string.Format("00:{0:00}", time);
+        int seconds = Mathf.RoundToInt(time);
+        m_GameTimerLabel.text = string.Format("{0:00}:{1:00}", seconds / 60, seconds % 60);
     }
 
     public void SetGameScore(int score)

@@ -109,7 +109,7 @@ public class Scene_4_Meadow : MonoBehaviour
 
     public void Tap()
     {
-        if (m_StartSound.isPlaying)
+        if (m_StartSound.isPlaying || (m_Visible && !m_Music.isPlaying))
         {
             m_StartSound.Stop();
             m_Music.Play();
