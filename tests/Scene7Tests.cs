@@ -248,6 +248,32 @@ public class Scene7Tests
         Frame.NoExceptions();
     }
 
+    // Paused while the long move fades back, or while the dance shows: each resumes where it was.
+    [Fact]
+    public void PauseKeepsTheMoveFadingBack_AndTheShownDance()
+    {
+        Host.Reset();
+        Build();
+        Dance();
+        Until(19.1f);
+        for (int i = 0; i < 60 && masha["full_1"].time < 0.85f; i++)
+        {
+            Frame.Run(1);
+        }
+        Click("help");
+        Frame.Seconds(1f);
+        Assert.Equal("full_1", line.m_MashaAnim.state);
+        Click("back");
+        Frame.Seconds(1f);
+        Assert.Equal("base_dance", line.m_MashaAnim.state);
+        float time = music.time;
+        line.PauseGame();
+        Frame.Seconds(1f);
+        line.ResumeGame();
+        Assert.True(music.isPlaying);
+        Assert.Equal(time, music.time);
+    }
+
     [Fact]
     public void Help_PausesMusicAndMasha_BackResumesAtTheSameTime()
     {

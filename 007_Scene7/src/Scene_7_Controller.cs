@@ -49,7 +49,7 @@ namespace Scene_7
 
         public void OnImageMarkerFound(BaseAppController.ImageMarkerObject imo)
         {
-            // while help is shown the dance stays paused and hidden: visible, the timeline would stop the paused dance
+            // while help is shown the dance stays paused and hidden
             if (!m_MarkerFound && GUIManager.instance.currentScreen != m_HelpScreen)
             {
                 m_Timeline.Show();

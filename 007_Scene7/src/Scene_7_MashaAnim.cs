@@ -201,6 +201,7 @@ namespace Scene_7
             }
 
             m_ResumeAnimState.Clear();
+            enabled = true;
         }
 
         public void Pause()
@@ -220,6 +221,7 @@ namespace Scene_7
                 m_ResumeAnimState.Add(new_state);
             }
             animation.Stop();
+            enabled = false;
         }
 
 

@@ -144,6 +144,7 @@ namespace Scene_7
 
         private Scene_7_ARScreen m_ARScreenController = null;   // AR screen controller reference
         private float m_AudioResumeTime = 0.0f;                  // this time we paused music when we open menu
+        private bool m_Paused = false;                           // music stopped by the menu, not finished
 
         private float m_ShowTimer = 0.0f;                        // object's scale timer
         private float m_BlinkTimer = 0.0f;                       // sequence indicator timer
@@ -222,7 +223,7 @@ namespace Scene_7
                 else
                 {
                     // Check if timeline playing and music finished
-                    if (m_Playing == true && m_MusicAudioSource.isPlaying == false)
+                    if (m_Playing == true && m_Paused == false && m_MusicAudioSource.isPlaying == false)
                     {
                         StopTimeline();
                     }
@@ -863,6 +864,7 @@ namespace Scene_7
             }
 
             m_MashaAnim.Pause();
+            m_Paused = true;
         }
 
         // Resume
@@ -877,6 +879,7 @@ namespace Scene_7
             }
 
             m_MashaAnim.Play();
+            m_Paused = false;
         }
 
         // User's score
