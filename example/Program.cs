@@ -27,7 +27,8 @@ public static class Program
             }
             Console.WriteLine("> " + line.Trim());
             int step = StepFrames;
-            switch (words[0])
+            int needed = words[0] == "tap" ? 3 : 2;     // a command short of its words prints the usage
+            switch (words.Length >= needed ? words[0] : string.Empty)
             {
                 case "press":
                     GameObject button = GameObject.Find(words[1]);
