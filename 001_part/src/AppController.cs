@@ -216,11 +216,8 @@ public class AppController : BaseAppController
             {
                 ((ISceneController)m_BaseSceneController.m_SceneController).DeInitFrameMarker(fmo);
             }
-        }
 
-        // clean scene with controller
-        if (m_BaseSceneController != null)
-        {            
+            // clean scene with controller
             ((ISceneController)m_BaseSceneController.m_SceneController).OnStop();
             Destroy(m_BaseSceneController.gameObject);
             m_BaseSceneController = null;
