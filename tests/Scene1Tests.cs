@@ -246,7 +246,7 @@ public class Scene1Tests
         GameObject frame = MainScene.Child(root, "Frame");
         frame.AddComponent<Scene_1_MMFrameTargetVisibly>();
         MainScene.Child(frame, "FrameContent");
-        string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "../../../../002_Scene1/Localization/Russian.txt"));
+        string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "../../../../Scene_1/Localization/Russian.txt"));
         MainScene.Child(root, "Localization").AddComponent<Localization>().languages = new TextAsset[] { new TextAsset("Russian", text) };
         GameObject popup = MainScene.Child(root, "PopUp");
         popup.AddComponent<Scene_1_MessagePopUphandler>();

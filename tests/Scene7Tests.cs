@@ -35,7 +35,7 @@ public class Scene7Tests
         {
             dir = Path.GetDirectoryName(dir);
         }
-        string text = File.ReadAllText(Path.Combine(dir, "007_Scene7", "DanceEvents.json"));
+        string text = File.ReadAllText(Path.Combine(dir, "Scene_7", "DanceEvents.json"));
         line.m_EventsAsset = new TextAsset("DanceEvents", text);
         line.m_Indicator1 = Lights(game);
         line.m_Indicator2 = Lights(game);
