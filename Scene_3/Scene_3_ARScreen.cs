@@ -4,9 +4,9 @@ namespace Scene_3
 {
 	public class Scene_3_ARScreen : MonoBehaviour, IGUIController
 	{
-		private bool m_GamePaused = true; // m_GamePaused
-		private float m_AlphaTarget; // m_AlphaTarget
-		private float m_StatusTimer; // m_StatusTimer
+		private bool m_GamePaused = true;
+		private float m_AlphaTarget;
+		private float m_StatusTimer;
 		
 		public GameObject m_TargetFrameParent;
 		public GameObject[] m_GameGroupParents;
@@ -14,7 +14,7 @@ namespace Scene_3
 		public UILabel m_GameTimerLabel;
 		public UILabel m_StatusLabel;
 		
-		public void OnButtonClick(string sender, object userdata) // Scene_3_ARScreen__OnButtonClick
+		public void OnButtonClick(string sender, object userdata)
 		{
 			switch (sender)
 			{
@@ -31,32 +31,32 @@ namespace Scene_3
 			}
 		}
 		
-		public void OnMessage(string sender, object userdata) // Scene_3_ARScreen__OnMessage
+		public void OnMessage(string sender, object userdata)
 		{
 		}
 		
-		public void GameResume() // Scene_3_ARScreen__GameResume
+		public void GameResume()
 		{
 			m_GamePaused = false;
 			UpdateGroupsVisiblity();
 		}
 		
-		public void GamePause() // Scene_3_ARScreen__GamePause
+		public void GamePause()
 		{
 			m_GamePaused = true;
 			UpdateGroupsVisiblity();
 		}
 		
-		public void OnShow() // Scene_3_ARScreen__OnShow
+		public void OnShow()
 		{
 			UpdateGroupsVisiblity();
 		}
 		
-		public void OnHide() // Scene_3_ARScreen__OnHide
+		public void OnHide()
 		{
 		}
 		
-		private void Update() // Scene_3_ARScreen__Update
+		private void Update()
 		{
 			if (m_StatusLabel.alpha < m_AlphaTarget)
 			{
@@ -87,7 +87,7 @@ namespace Scene_3
 			}
 		}
 		
-		public void UpdateGroupsVisiblity() // Scene_3_ARScreen__UpdateGroupsVisiblity
+		public void UpdateGroupsVisiblity()
 		{
 			if (m_GamePaused)
 			{
@@ -109,19 +109,19 @@ namespace Scene_3
 			}
 		}
 		
-		public void SetGameTimer(float time) // Scene_3_ARScreen__SetGameTimer
+		public void SetGameTimer(float time)
 		{
 			m_GameTimerLabel.text = string.Format("{0:0.00}", time);
 		}
 		
-		public void ShowStatusText(string text) // Scene_3_ARScreen__ShowStatusText
+		public void ShowStatusText(string text)
 		{
 			m_StatusLabel.text = text;
 			m_AlphaTarget = 1f;
 			m_StatusTimer = 0f;
 		}
 		
-		public void HideStatusText() // Scene_3_ARScreen__HideStatusText
+		public void HideStatusText()
 		{
 			m_AlphaTarget = 0f;
 		}

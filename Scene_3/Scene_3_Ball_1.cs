@@ -7,7 +7,7 @@ namespace Scene_3
 		public Scene_3_Circus m_Circus;
 		public LayerMask m_ColliderLayerMask;
 		
-		private void OnTriggerEnter(Collider cldr) // Scene_3_Ball_1__OnTriggerEnter
+		private void OnTriggerEnter(Collider cldr)
 		{
 			if (((1 << cldr.gameObject.layer) & m_ColliderLayerMask.value) > 0 && cldr.tag == "Player")
 			{

@@ -4,7 +4,7 @@ namespace Scene_3
 {
 	public class Scene_3_Ball_2 : MonoBehaviour
 	{
-		public void Jump() // Scene_3_Ball_2__Jump
+		public void Jump()
 		{
 			animation.Play();
 		}

@@ -13,14 +13,14 @@ namespace Scene_3
 			DropRope,
 		}
 		
-		private State m_State; // m_State
-		private float m_GameTimer; // m_GameTimer
+		private State m_State;
+		private float m_GameTimer;
 		private float m_AccelerationTimer;
-		private float m_Rotation; // m_Rotation
-		private float m_RotationVelocity; // m_RotationVelocity
-		private bool m_Visible; // m_Visible
-		private bool m_StartSoundPlayed; // m_StartSoundPlayed
-		private Renderer[] m_Renderers; // m_Renderers
+		private float m_Rotation;
+		private float m_RotationVelocity;
+		private bool m_Visible;
+		private bool m_StartSoundPlayed;
+		private Renderer[] m_Renderers;
 		private int m_GameOverCount;
 		
 		public GameObject m_Masha;
@@ -37,17 +37,17 @@ namespace Scene_3
 		public AudioSource m_StartSound;
 		public AudioSource m_GameOverSound;
 		
-		private void Awake() // Scene_3_Circus__Awake
+		private void Awake()
 		{
 			m_Renderers = GetComponentsInChildren<Renderer>();
 		}
 		
-		private void Start() // Scene_3_Circus__Start
+		private void Start()
 		{
 			state = State.Idle;
 		}
 		
-		public void Hide() // Scene_3_Circus__Hide
+		public void Hide()
 		{
 			foreach (Renderer renderer in m_Renderers)
 			{
@@ -58,7 +58,7 @@ namespace Scene_3
 			m_Music.Pause();
 		}
 		
-		public void Show() // Scene_3_Circus__Show
+		public void Show()
 		{
 			foreach (Renderer renderer in m_Renderers)
 			{
@@ -83,7 +83,7 @@ namespace Scene_3
 			}
 		}
 		
-		public void Tap() // Scene_3_Circus__Tap
+		public void Tap()
 		{
 			if (m_StartSound.isPlaying)
 			{
@@ -94,7 +94,7 @@ namespace Scene_3
 			StartGame();
 		}
 		
-		private void Update() // Scene_3_Circus__Update
+		private void Update()
 		{
 			if (m_Visible)
 			{
@@ -141,26 +141,26 @@ namespace Scene_3
 			}
 		}
 		
-		private void IdleStart() // Scene_3_Circus__IdleStart
+		private void IdleStart()
 		{
 			m_Masha.animation.Play("idle");
 		}
 		
-		private void IdleUpdate() // Scene_3_Circus__IdleUpdate
+		private void IdleUpdate()
 		{
 		}
 		
-		private void IdleFinish() // Scene_3_Circus__IdleFinish
+		private void IdleFinish()
 		{
 		}
 		
-		private void GetRopeStart() // Scene_3_Circus__GetRopeStart
+		private void GetRopeStart()
 		{
 			m_Masha.animation.CrossFade("take_rope");
 			m_Rope.animation.Play("take");
 		}
 		
-		private void GetRopeUpdate() // Scene_3_Circus__GetRopeUpdate
+		private void GetRopeUpdate()
 		{
 			if (!m_Masha.animation["take_rope"].enabled)
 			{
@@ -168,17 +168,17 @@ namespace Scene_3
 			}
 		}
 		
-		private void GetRopeFinish() // Scene_3_Circus__GetRopeFinish
+		private void GetRopeFinish()
 		{
 		}
 		
-		private void RotateRopeStart() // Scene_3_Circus__RotateRopeStart
+		private void RotateRopeStart()
 		{
 			m_Masha.animation.Play("rotate_rope");
 			m_Rope.animation.Play("rotate");
 		}
 		
-		private void RotateRopeUpdate() // Scene_3_Circus__RotateRopeUpdate
+		private void RotateRopeUpdate()
 		{
 			m_GameTimer += Time.deltaTime;
 			Scene_3_Controller.instance.ARScreenController.SetGameTimer(m_GameTimer);
@@ -205,17 +205,17 @@ namespace Scene_3
 			m_Rope.transform.localRotation = Quaternion.AngleAxis(m_Rotation, Vector3.down);
 		}
 		
-		private void RotateRopeFinish() // Scene_3_Circus__RotateRopeFinish
+		private void RotateRopeFinish()
 		{
 		}
 		
-		private void DropRopeStart() // Scene_3_Circus__DropRopeStart
+		private void DropRopeStart()
 		{
 			m_Masha.animation.Play("drop_rope");
 			m_Rope.animation.Play("drop");
 		}
 		
-		private void DropRopeUpdate() // Scene_3_Circus__DropRopeUpdate
+		private void DropRopeUpdate()
 		{
 			if (!m_Masha.animation["drop_rope"].enabled)
 			{
@@ -223,11 +223,11 @@ namespace Scene_3
 			}
 		}
 		
-		private void DropRopeFinish() // Scene_3_Circus__DropRopeFinish
+		private void DropRopeFinish()
 		{
 		}
 		
-		private void ChangeState(State newstate) // Scene_3_Circus__ChangeState
+		private void ChangeState(State newstate)
 		{
 			switch (m_State)
 			{
@@ -303,7 +303,7 @@ namespace Scene_3
 			}
 		}
 		
-		public void StartGame() // Scene_3_Circus__StartGame
+		public void StartGame()
 		{
 			if (m_State == State.Idle)
 			{
@@ -312,7 +312,7 @@ namespace Scene_3
 			}
 		}
 		
-		public void RestartGame() // Scene_3_Circus__RestartGame
+		public void RestartGame()
 		{
 			m_GameTimer = 0f;
 			m_AccelerationTimer = 0f;
@@ -331,7 +331,7 @@ namespace Scene_3
 			Scene_3_Controller.instance.ARScreenController.ShowStatusText("Прикоснись к экрану");
 		}
 		
-		public void EndGame() // Scene_3_Circus__EndGame
+		public void EndGame()
 		{
 			if (m_State == State.RotateRope)
 			{

@@ -4,7 +4,7 @@ namespace Scene_3
 {
 	public class Scene_3_HelpScreen : MonoBehaviour, IGUIController
 	{
-		public void OnButtonClick(string sender, object userdata) // Scene_3_HelpScreen__OnButtonClick
+		public void OnButtonClick(string sender, object userdata)
 		{
 			switch (sender)
 			{
@@ -16,15 +16,15 @@ namespace Scene_3
 			}
 		}
 		
-		public void OnMessage(string sender, object userdata) // Scene_3_HelpScreen__OnMessage
+		public void OnMessage(string sender, object userdata)
 		{
 		}
 		
-		public void OnShow() // Scene_3_HelpScreen__OnShow
+		public void OnShow()
 		{
 		}
 		
-		public void OnHide() // Scene_3_HelpScreen__OnHide
+		public void OnHide()
 		{
 		}
 	}

@@ -6,7 +6,7 @@ namespace Scene_3
 	{
 		public UILabel m_GameTimerLabel;
 		
-		public void OnButtonClick(string sender, object userdata) // Scene_3_ResultScreen__OnButtonClick
+		public void OnButtonClick(string sender, object userdata)
 		{
 			switch (sender)
 			{
@@ -18,19 +18,19 @@ namespace Scene_3
 			}
 		}
 		
-		public void OnMessage(string sender, object userdata) // Scene_3_ResultScreen__OnMessage
+		public void OnMessage(string sender, object userdata)
 		{
 		}
 		
-		public void OnShow() // Scene_3_ResultScreen__OnShow
+		public void OnShow()
 		{
 		}
 		
-		public void OnHide() // Scene_3_ResultScreen__OnHide
+		public void OnHide()
 		{
 		}
 		
-		public void SetGameTimer(float time) // Scene_3_ResultScreen__SetGameTimer
+		public void SetGameTimer(float time)
 		{
 			m_GameTimerLabel.text = string.Format("{0:0.00}", time);
 		}
