@@ -13,8 +13,8 @@ public class Scene_2_ASMBehaviour : MonoBehaviour {
 	public  			Animation 		anim;
 
 	private 			Hashtable 		statesTable_;
-	private 			int 			stateId_ 		= (int)-1;
-	private 			int 			oldStateId_		= (int)-1;
+	private 			int 			stateId_ 		= -1;
+	private 			int 			oldStateId_		= -1;
 
 	private 			string			maybeDefaultNameIs_ = "idle";
 

@@ -60,15 +60,15 @@ public class Scene_2_BallThrowController : MonoBehaviour {
 
 		if ( isEnabled && isThrowingNow ) {
 
-			float __maxForceMagnitude 			= 1250;
-			float __slowingSpeedCoef 			= 18.5f;
-			float __coef 						= 5;
+			float maxForceMagnitude 			= 1250;
+			float slowingSpeedCoef 			= 18.5f;
+			float coef 						= 5;
 
-			float __minMagnitudeForMove 		= 1.0f;
+			float minMagnitudeForMove 		= 1.0f;
 
-			Vector3 __distance 					= target_ - transform.position;
+			Vector3 distance 					= target_ - transform.position;
 
-			if( __distance.magnitude < __minMagnitudeForMove ) {
+			if( distance.magnitude < minMagnitudeForMove ) {
 
 				isThrowingNow = false;				
 				
@@ -76,22 +76,22 @@ public class Scene_2_BallThrowController : MonoBehaviour {
 				rbody.useGravity = false;
 			}
 
-			if( __distance.magnitude > 0 ) {
-				speed_ -= speed_ / __distance.magnitude / 4; 
+			if( distance.magnitude > 0 ) {
+				speed_ -= speed_ / distance.magnitude / 4; 
 			}
 
 			// first
-			__distance.y = 0;
+			distance.y = 0;
 
 			// second
-			Vector3 __requiredVelocity = Vector3.ClampMagnitude(toVel * __distance, __maxForceMagnitude * speed_);
+			Vector3 requiredVelocity = Vector3.ClampMagnitude(toVel * distance, maxForceMagnitude * speed_);
 
 			// third
-			Vector3 __dif = __requiredVelocity - rigidbody.velocity;
+			Vector3 dif = requiredVelocity - rigidbody.velocity;
 			
-			Vector3 __force = Vector3.ClampMagnitude(__coef * __dif, __slowingSpeedCoef);
+			Vector3 force = Vector3.ClampMagnitude(coef * dif, slowingSpeedCoef);
 
-			rigidbody.AddForce(__force);
+			rigidbody.AddForce(force);
 		}
 
 

@@ -90,7 +90,7 @@ public class Scene_2_MainBallController : MonoBehaviour {
 			Scene_2_Common.SendMessageToAll("OnDisable_MashaBallHookGet");
 			Scene_2_Common.SendMessageToAll("OnDisable_MashaBallHookTarget");
 
-			transform.parent = (ballMarkPoint);
+			transform.parent = ballMarkPoint;
 		}));
 	}
 
@@ -112,7 +112,7 @@ public class Scene_2_MainBallController : MonoBehaviour {
 		
 		MoveToInitPos();
 		
-		this.renderer.enabled 		= (false);
+		this.renderer.enabled 		= false;
 	}
 
 	// masha code
@@ -120,7 +120,7 @@ public class Scene_2_MainBallController : MonoBehaviour {
 		
 		MoveToInitPos();
 		
-		this.renderer.enabled 		= (true);
+		this.renderer.enabled 		= true;
 	}
 
 
