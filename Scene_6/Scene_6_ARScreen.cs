@@ -13,10 +13,6 @@ namespace Scene_6
 		private bool m_StopVisible = false;
 		private bool m_TargetFrameVisible = false;
 
-		public Scene_6_ARScreen()
-		{
-		}
-
 		public void OnButtonClick( string sender, System.Object userdata )
 		{
 			switch( sender )

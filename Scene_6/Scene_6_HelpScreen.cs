@@ -4,10 +4,6 @@ namespace Scene_6
 {
 	public class Scene_6_HelpScreen : MonoBehaviour, IGUIController
 	{
-		public Scene_6_HelpScreen()
-		{
-		}
-
 		public void OnButtonClick( string sender, System.Object userdata )
 		{
 			switch( sender )

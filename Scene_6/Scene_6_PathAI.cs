@@ -106,7 +106,7 @@ namespace Scene_6
             Vector3 d = m_Camera.transform.position - m_ASC.transform.position;
             d.Normalize();
 
-            m_CamYAngle = 180.0f / Mathf.PI * Mathf.Atan2( d.z, d.x );
+            m_CamYAngle = Mathf.Rad2Deg * Mathf.Atan2( d.z, d.x );
             if( Mathf.Abs( Mathf.DeltaAngle( m_CamYAngle, 0.0f ) ) <= 45.0f ) return 0;
             if( Mathf.Abs( Mathf.DeltaAngle( m_CamYAngle, 90.0f ) ) <= 45.0f ) return 1;
             if( Mathf.Abs( Mathf.DeltaAngle( m_CamYAngle, 180.0f ) ) <= 45.0f ) return 2;
@@ -118,7 +118,7 @@ namespace Scene_6
             Vector3 d = m_Camera.transform.position - m_ASC.transform.position;
             d.Normalize();
 
-            m_CamYAngle = 180.0f / Mathf.PI * Mathf.Atan2( d.z, d.x );
+            m_CamYAngle = Mathf.Rad2Deg * Mathf.Atan2( d.z, d.x );
             if( Mathf.Abs( Mathf.DeltaAngle( m_CamYAngle, 45.0f ) ) <= 45.0f ) return 0;
             if( Mathf.Abs( Mathf.DeltaAngle( m_CamYAngle, 135.0f ) ) <= 45.0f ) return 1;
             if( Mathf.Abs( Mathf.DeltaAngle( m_CamYAngle, 225.0f ) ) <= 45.0f ) return 2;
@@ -146,8 +146,7 @@ namespace Scene_6
         private void Update()
         {
             float a = Vector3.Angle( transform.up, m_Camera.transform.up );
-            bool cameraBackTh
-             = (a >= 0f) && (a <= 60f);
+            bool cameraBackTh = (a >= 0f) && (a <= 60f);
 
             Scene_6_Controller.instance.SetStopVisible( cameraBackTh == false );
 
