@@ -27,12 +27,12 @@ namespace Scene_7
         {
             ChangeState("idle");
 
-            string[] Gs_Full_Masha_ar = new string[11] { "full_1", "full_2", "full_3",
+            string[] moves = new string[11] { "full_1", "full_2", "full_3",
                 "move_1", "move_2", "move_3", "move_4", "move_5", "move_6", "move_7", "move_8"};
 
-            foreach (var full in Gs_Full_Masha_ar)
+            foreach (var move in moves)
             {
-                animation[full].layer = 10;
+                animation[move].layer = 10;
             }
         }
 
