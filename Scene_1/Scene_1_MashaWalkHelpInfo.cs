@@ -93,7 +93,7 @@ namespace Scene_1
 					stateObject.GetState() == Scene_1_BM_GameState.GameStates.kInit || 
 					stateObject.GetState() == Scene_1_BM_GameState.GameStates.kDisabled)
 				{
-					ShowHelpButtom();
+					ShowHelpButton();
 				}
 				else
 				{
@@ -114,9 +114,9 @@ namespace Scene_1
 		}
 
 		/// <summary>
-		/// Shows the helpbuttom.
+		/// Shows the help button.
 		/// </summary>
-		void ShowHelpButtom()
+		void ShowHelpButton()
 		{
 			if (Scene_1_SharedGoRefs.sceneStateManager.sceneType == Scene_1_SceneStateManager.SceneType.kButterflyGame)
 			{

@@ -66,7 +66,7 @@ public class Scene_1_TouchInputHandler : MonoBehaviour
 	
 	private bool 	IsItInCamera(Vector3 targetPos)
 	{
-		Vector3 pos = Camera.main.WorldToViewportPoint(targetPos);;
+		Vector3 pos = Camera.main.WorldToViewportPoint(targetPos);
 		
 		if (pos.x < 1 && pos.x > 0 && pos.y > 0 && pos.y < 1)
 		{
