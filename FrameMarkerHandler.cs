@@ -4,8 +4,6 @@ public class FrameMarkerHandler : MonoBehaviour, ITrackableEventHandler {
 
 	MarkerBehaviour m_MarkerBehaviour;
 
-	public FrameMarkerHandler() {}
-
 	public void Start() {
 		m_MarkerBehaviour = GetComponent<MarkerBehaviour>();
 		if(m_MarkerBehaviour != null) {

@@ -4,8 +4,6 @@ public class ImageMarkerHandler : MonoBehaviour, ITrackableEventHandler {
 
 	TrackableBehaviour m_TrackableBehaviour;
 
-	public ImageMarkerHandler() {}
-
 	public void Start() {
 		m_TrackableBehaviour = GetComponent<TrackableBehaviour>();
 		if(m_TrackableBehaviour != null) {
